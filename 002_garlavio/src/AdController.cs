@@ -3,7 +3,7 @@ using System.Collections;
 using System;
 using garlavio.ad;
 using garlavio.ui;
-using garlavio.ui.SampleR;
+using static garlavio.ui.SampleR;
 using DG.Tweening;
 
 public class AdController : MonoBehaviour

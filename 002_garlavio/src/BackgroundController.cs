@@ -1,4 +1,4 @@
-using garlavio.ui.SampleR;
+using static garlavio.ui.SampleR;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -66,10 +66,8 @@ public class BackgroundController : MonoBehaviour
         MyBackground.texture = BG[index].Image;
         if (FX.transform.childCount > 0)
         {
-            for (int i = 0; i <= FX.transform.childCount - 1; i++)
+            for (int i = FX.transform.childCount - 1; i >= 0; i--)
             {
-                // DestroyImmediate shrinks childCount while the index grows, so this loop skips
-                // every other child when there are several.
                 DestroyImmediate(FX.transform.GetChild(i).gameObject);
             }
         }

@@ -118,14 +118,12 @@ public class CongratulationPopup : UScreenAnimationBase
         if (Score > HighScore)
         {
             BestScoreAnimation();
+            GamePlayerPref.HighScore = Score;
         }
         else
         {
             BestScoreText.SetActive(false);
         }
-
-        // HighScore is overwritten with this score even when it is lower.
-        GamePlayerPref.HighScore = Score;
     }
 
     void BestScoreAnimation()

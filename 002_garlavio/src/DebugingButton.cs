@@ -9,7 +9,7 @@ public class DebugingButton : MonoBehaviour
 {
     public void boxReward()
     {
-        AdController.Instance.StartGiftBoxAnimation();
+        AdController.Instance.StartCoroutine(AdController.Instance.StartGiftBoxAnimation());
     }
 
     public void Losing()

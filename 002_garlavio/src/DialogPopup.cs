@@ -173,8 +173,6 @@ public class DialogPopup : UPopup
 
     public void _OpenPopup(string Title = null, string Message = null, string ButtonTitle = null, System.Action<bool> S = null, ConfirmPopupArg.Skills Skill = ConfirmPopupArg.Skills.None)
     {
-        // With one button, ForOneButton is hidden; which object keeps the single button visible is
-        // set in the scene.
         SetupForOneButton();
         if (Title != null)
         {
@@ -245,7 +243,7 @@ public class DialogPopup : UPopup
         {
             item.SetActive(false);
         }
-        ForOneButton.SetActive(false);
+        ForOneButton.SetActive(true);
     }
 
     public void _PositiveAction()

@@ -30,7 +30,6 @@ public class GameManager : MonoBehaviour
 		GamePlayerPref.OnReturnChanged += GamePlayerPref_OnReturnChanged;
 		GamePlayerPref.LaunchTimes++;
 		// Age index is capped at 4, so a restart in the last age replays that age.
-		GameObject gameObjectTable = table.GetComponent<GameObject>();
 		table.Init();
 		if (GamePlayerPref.NeedRestartOnStart)
 		{

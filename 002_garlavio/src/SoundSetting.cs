@@ -75,7 +75,7 @@ public class SoundSetting : MonoBehaviour
 			SoundOptions = false;
 			// The handle is placed at once with no tween, so the screen opens already in the off
 			// pose.
-			AnimationGameObject.transform.localPosition = DefaultOffPosition / 2;
+			AnimationGameObject.transform.localPosition = DefaultOffPosition;
 			ChangeSoundImage ();
 			OnSoundOff.Invoke ();
 		}

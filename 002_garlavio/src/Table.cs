@@ -459,7 +459,7 @@ public class Table : MonoBehaviour
         score = 0;
     }
 
-    private void SpawnBlock(int lv)
+    public void SpawnBlock(int lv)
     {
         score += scoreLevel[lv];
         spawnWaiting = false;

@@ -21,7 +21,7 @@ public class TutorialPopup : UPopupAnimationBase {
 	/// </summary>
 	public float duration = 1f;
 
-	void Start()
+	void Awake()
 	{
 		// Built once: a 0.3 s pause, the hand move, then a 0.5 s pause, looping forever (-1). With
 		// duration 1, one cycle takes 1.8 s.

@@ -36,7 +36,7 @@ namespace garlavio
 
         /// <summary>
         /// Single instance shared by every Spawn and Despawn call; it stays null until the first
-        /// PoolingMaster runs Start, so calls made before that point reach a null Instance.
+        /// PoolingMaster runs Awake.
         /// </summary>
         private static PoolingMaster _Instance = null;
 
@@ -54,11 +54,7 @@ namespace garlavio
             }
         }
 
-        /// <summary>
-        /// Setup runs in Start rather than Awake, so another script's Awake that calls AddProfile
-        /// or Spawn runs before the dictionaries exist.
-        /// </summary>
-        private void Start()
+        private void Awake()
         {
             if (_Instance == null)
             {

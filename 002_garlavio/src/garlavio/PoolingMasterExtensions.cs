@@ -4,7 +4,7 @@ namespace garlavio
 {
     /// <summary>
     /// Convenience wrappers; every call goes through PoolingMaster.Instance and fails if no
-    /// PoolingMaster has run Start yet.
+    /// PoolingMaster has run Awake yet.
     /// </summary>
     public static class PoolingMasterExtensions
     {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using garlavio.common;
 using UnityEngine.Purchasing;
 
 public static class GlobalVariable

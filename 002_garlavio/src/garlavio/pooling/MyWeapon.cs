@@ -13,7 +13,7 @@ namespace garlavio.pooling
 
         private void Awake()
         {
-            // Registered in Awake, so PoolingMaster must already have run Start or Instance is
+            // Registered in Awake, so PoolingMaster must already have run Awake or Instance is
             // null; SetPoolSize(1) also disables growth for this prefab.
             this.AddProfile(BulletPrefab2, PrefabProfile.Build(BulletPrefab2).SetPoolSize(1));
         }
@@ -28,7 +28,7 @@ namespace garlavio.pooling
                 // transform puts it under this weapon.
                 bullet1.transform.position = this.transform.position;
                 //回收bullet,透過PoolingMaster.Instance.Despawn來取代原生的Distroy,減低Garbage的來源
-                PoolingMaster.Instance.Despawn(bullet1, 1f);
+                bullet1.Despawn(1f);
             }
             else if (Input.GetKeyDown(KeyCode.F))
             {

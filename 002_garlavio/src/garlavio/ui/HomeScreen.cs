@@ -1,6 +1,4 @@
-using garlavio.common;
 using UnityEngine;
-using garlavio.games;
 using System;
 using System.Collections.Generic;
 using System.Collections;

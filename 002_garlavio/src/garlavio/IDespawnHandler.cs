@@ -1,0 +1,7 @@
+namespace garlavio
+{
+    public interface IDespawnHandler
+    {
+        void OnDespawn();
+    }
+}

@@ -1,0 +1,7 @@
+namespace garlavio
+{
+    public interface ISpawnHandler
+    {
+        void OnSpawn();
+    }
+}

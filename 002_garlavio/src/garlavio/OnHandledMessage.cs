@@ -1,0 +1,4 @@
+namespace garlavio
+{
+    public delegate void OnHandledMessage<T>(T message, object sender);
+}

@@ -1,0 +1,6 @@
+namespace garlavio
+{
+    public struct SampleMessage
+    {
+    }
+}
