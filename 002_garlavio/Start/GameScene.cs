@@ -195,12 +195,13 @@ namespace GarlavioStart
             skin.ImageUnlockColor = Color.white;
             skin.SkinList = Obj("SkinList", skin.transform);
             skin.SkinIndicator = Obj("SkinIndicator", skin.transform);
+            skin.SkinIndicator.AddComponent<Image>().sprite = Blank("indicator");
             for (int i = 0; i < 5; i++)
             {
                 int age = i;
                 GameObject row = Obj("Age" + i, skin.SkinList.transform, new Vector3(0f, 200f - 100f * i, 0f));
                 Btn(row, () => skin.ChangeAge(age));
-                Obj("Lock", row.transform);
+                Obj("Lock", row.transform).AddComponent<Image>().sprite = lockSprite;
                 Label("Text", row.transform, AgeNames[i]).color = Color.black;
                 row.transform.Find("Text").localPosition = new Vector3(-100f, 0f, 0f);
                 Obj("Image", row.transform).AddComponent<Image>().color = Color.black;

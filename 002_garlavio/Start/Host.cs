@@ -56,10 +56,27 @@ namespace GarlavioStart
                 Console.WriteLine("  (no active button " + name + ")");
                 return false;
             }
+            Transform popup = TopPopup();
+            if (popup != null && go.transform.IsChildOf(UIMaster.Instance.transform) && !go.transform.IsChildOf(popup))
+            {
+                Console.WriteLine("  (" + name + " is behind the popup " + popup.name + ")");
+                return false;
+            }
             try { button.onClick.Invoke(); }
             catch (Exception e) { Debug.LogException(e); }
             EngineHost.Run(SettleSeconds);
             return true;
+        }
+
+        /// <summary>
+        /// The open popup on top of the current screen: its full-screen shadow takes the taps meant
+        /// for the screen's other buttons.
+        /// </summary>
+        static Transform TopPopup()
+        {
+            UIMaster ui = UIMaster.Instance;
+            ScreenController screen = ui == null ? null : ui.screens.FirstOrDefault(c => c.Id == ui.CurrentScreenId);
+            return screen == null ? null : screen.popupsContainer.Cast<Transform>().LastOrDefault(t => t.gameObject.activeSelf);
         }
 
         /// <summary>
@@ -133,20 +150,25 @@ namespace GarlavioStart
             if (ui != null)
             {
                 ScreenController screen = ui.screens.FirstOrDefault(c => c.Id == ui.CurrentScreenId);
-                var popups = screen == null ? new List<string>() : screen.popupsContainer.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToList();
+                var popups = screen.popupsContainer.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToList();
                 s.AppendLine("screen: " + ui.CurrentScreenName + (popups.Count > 0 ? "   popups: " + string.Join(", ", popups) : ""));
             }
-            var texts = new List<Text>();
+            var shown = new List<KeyValuePair<GameObject, string>>();
             var buttons = new List<string>();
+            Transform popup = TopPopup();
             foreach (GameObject go in Visible())
             {
-                if (go.GetComponent<Text>() is Text t && t.enabled) texts.Add(t);
-                if (go.GetComponent<Button>() is Button b && b.enabled) buttons.Add(go.name);
+                if (go.GetComponent<Text>() is Text t && t.enabled) shown.Add(new KeyValuePair<GameObject, string>(go, t.text));
+                if (go.GetComponent<Image>() is Image i && i.enabled && i.sprite != null) shown.Add(new KeyValuePair<GameObject, string>(go, "[" + i.sprite.name + "]"));
+                if (go.GetComponent<RawImage>() is RawImage r && r.enabled && r.texture != null) shown.Add(new KeyValuePair<GameObject, string>(go, "[" + r.texture.name + "]"));
+                if (go.GetComponent<Button>() is Button b && b.enabled && (popup == null || !go.transform.IsChildOf(UIMaster.Instance.transform) || go.transform.IsChildOf(popup)))
+                    buttons.Add(go.name);
             }
-            foreach (Text t in texts)
+            foreach (var entry in shown)
             {
-                string name = texts.Count(o => o.name == t.name) > 1 ? t.transform.parent.name + "/" + t.name : t.name;
-                s.AppendLine("  " + name + ": " + t.text);
+                GameObject go = entry.Key;
+                string name = shown.Count(o => o.Key.name == go.name) > 1 ? go.transform.parent.name + "/" + go.name : go.name;
+                s.AppendLine("  " + name + ": " + entry.Value);
             }
             s.AppendLine("buttons: " + string.Join(", ", buttons));
             if (Table.tiles[0, 0] != null)

@@ -209,7 +209,7 @@ namespace UnityEngine
             object w = c.waitingFor;
             if (w is WaitForEndOfFrame) return atEndOfFrame && c.yieldFrame <= frameCount && !(c.yieldFrame == frameCount && c.yieldedAtEnd);
             if (atEndOfFrame || c.yieldFrame >= frameCount) return false;
-            if (w is WaitForSeconds s) return Time.time >= c.yieldTime + s.seconds;
+            if (w is WaitForSeconds s) return Time.time + 1e-4f >= c.yieldTime + s.seconds;
             if (w is CustomYieldInstruction y) return !y.keepWaiting;
             if (w is Coroutine other) return other.done || other.stopped;
             return true;

@@ -62,6 +62,13 @@ namespace UnityEngine
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
+        public bool IsChildOf(Transform other)
+        {
+            for (Transform t = this; t != null; t = t.parentTransform)
+                if (t == other) return true;
+            return false;
+        }
+
         public void Translate(Vector3 translation) { localPosition += translation; }
 
         // AddComponent<RectTransform> puts a RectTransform in the Transform's place.
