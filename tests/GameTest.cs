@@ -17,11 +17,32 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "garlavio-test-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>
+    /// Every log line of the run (Debug, CLog, sounds, ads, analytics, purchases).
+    /// </summary>
+    protected readonly List<string> Logs = new List<string>();
+
     protected GameTest()
     {
         ResetStatics();
         Environment.SetEnvironmentVariable("GARLAVIO_DATA", DataPath);
         UnityEngine.Random.InitState(7);
+        Application.logMessageReceived += (message, stack, type) => Logs.Add(type == LogType.Log ? message : type + ": " + message);
+    }
+
+    /// <summary>
+    /// Writes savedGame.gd as Table does: the snapshot count, then 16 levels per snapshot with the
+    /// second index fastest; -1 marks an empty tile.
+    /// </summary>
+    protected void WriteSave(params int[][,] snapshots)
+    {
+        Directory.CreateDirectory(DataPath);
+        using (var writer = new BinaryWriter(File.Create(Path.Combine(DataPath, "savedGame.gd"))))
+        {
+            writer.Write(snapshots.Length);
+            foreach (int[,] levels in snapshots)
+                foreach (int level in levels) writer.Write(level < 0 ? -999999 : level);
+        }
     }
 
     static Dictionary<FieldInfo, object> initial;
