@@ -135,12 +135,15 @@ public class CongratulationPopup : UScreenAnimationBase
     {
         base.OnDisabledScreen();
 
-        // If the screen closes before the chain finishes, the later fields may be null or still
-        // hold objects from the last showing.
-        PoolingMaster.Instance.Despawn(_fireworkEffect1);
-        PoolingMaster.Instance.Despawn(_fireworkEffect2);
-        PoolingMaster.Instance.Despawn(_fireworkEffect3);
-        PoolingMaster.Instance.Despawn(_fireworkEffectGreen);
+        // If the screen closes before the chain finishes, the later fireworks are not spawned yet.
+        foreach (GameObject firework in new[] { _fireworkEffect1, _fireworkEffect2, _fireworkEffect3, _fireworkEffectGreen })
+        {
+            if (firework != null)
+            {
+                PoolingMaster.Instance.Despawn(firework);
+            }
+        }
+        _fireworkEffect1 = _fireworkEffect2 = _fireworkEffect3 = _fireworkEffectGreen = null;
 
         if (NeedChangeBackgroundBack)
         {
