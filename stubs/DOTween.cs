@@ -9,8 +9,8 @@ using UnityEngine.UI;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, OutQuart, InCirc, OutCirc }
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum Ease { Unset, Linear, OutQuad, InOutQuad, OutQuart, InCirc, OutCirc }
+    public enum LoopType { Restart, Yoyo }
 
     public class Tween
     {
@@ -26,7 +26,7 @@ namespace DG.Tweening
 
         internal float FullDuration { get { return loops < 0 ? float.PositiveInfinity : duration * loops; } }
 
-        internal virtual void Startup()
+        internal void Startup()
         {
             started = true;
             apply = setup?.Invoke();
@@ -68,10 +68,10 @@ namespace DG.Tweening
             }
             float t = duration > 0f ? local / duration : 1f;
             if (loopType == LoopType.Yoyo && loop % 2 == 1) t = 1f - t;
-            Apply(t, local);
+            Apply(t);
         }
 
-        internal virtual void Apply(float t, float local) { apply?.Invoke(DOTween.Evaluate(ease, t)); }
+        internal virtual void Apply(float t) { apply?.Invoke(DOTween.Evaluate(ease, t)); }
     }
 
     public sealed class Sequence : Tween
@@ -95,10 +95,8 @@ namespace DG.Tweening
         public Sequence Play() { playing = true; return this; }
         public Sequence Pause() { playing = false; return this; }
 
-        internal override void Startup() { started = true; }
-
         // Each child sits at its start until its turn in the current loop comes.
-        internal override void Apply(float t, float local)
+        internal override void Apply(float t)
         {
             float at = t * duration;
             foreach (var child in children)
@@ -208,8 +206,8 @@ namespace DG.Tweening
             return killed;
         }
 
-        // Stand-in-only: the engine stand-in advances every running tween once a frame.
-        public static void Tick(float deltaTime, float unscaledDeltaTime)
+        // The engine stand-in advances every running tween once a frame.
+        internal static void Tick(float deltaTime, float unscaledDeltaTime)
         {
             foreach (Tween t in tweens.ToArray())
                 if (t.active) t.Tick(t.unscaled ? unscaledDeltaTime : deltaTime);
@@ -220,7 +218,6 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
                 case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - (float)Math.Pow(-2f * t + 2f, 2) / 2f;
                 case Ease.OutQuart: return 1f - (float)Math.Pow(1f - t, 4);
                 case Ease.InCirc: return 1f - (float)Math.Sqrt(1f - t * t);

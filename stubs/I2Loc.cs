@@ -52,11 +52,8 @@ namespace I2.Loc
 
     public class Localize : MonoBehaviour
     {
-        public string Term;
-
         public void SetTerm(string primary)
         {
-            Term = primary;
             string translation = LocalizationManager.GetTranslation(primary);
             if (translation != null) GetComponent<Text>().text = translation;
         }

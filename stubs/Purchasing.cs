@@ -17,14 +17,13 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; internal set; }
-        public ProductType type { get; internal set; }
     }
 
     public class Product
     {
         public ProductDefinition definition { get; internal set; }
         public bool availableToPurchase { get; internal set; }
-        internal Product(string id, ProductType type) { definition = new ProductDefinition { id = id, type = type }; availableToPurchase = true; }
+        internal Product(string id) { definition = new ProductDefinition { id = id }; availableToPurchase = true; }
     }
 
     public class ProductCollection
@@ -66,7 +65,7 @@ namespace UnityEngine.Purchasing
         public static ConfigurationBuilder Instance(IPurchasingModule module) { return new ConfigurationBuilder(); }
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.all.Add(new Product(id, type));
+            products.all.Add(new Product(id));
             return this;
         }
     }
@@ -115,7 +114,6 @@ namespace UnityEngine.Purchasing
         [Serializable] public class OnPurchaseFailedEvent : UnityEvent<Product, PurchaseFailureReason> { }
 
         public string productId;
-        public ProductType productType = ProductType.NonConsumable;
         public OnPurchaseCompletedEvent onPurchaseComplete = new OnPurchaseCompletedEvent();
         public OnPurchaseFailedEvent onPurchaseFailed = new OnPurchaseFailedEvent();
 
@@ -123,7 +121,7 @@ namespace UnityEngine.Purchasing
 
         void Purchase()
         {
-            var product = new Product(productId, productType);
+            var product = new Product(productId);
             if (UnityPurchasing.TakePayment(productId)) onPurchaseComplete.Invoke(product);
             else onPurchaseFailed.Invoke(product, PurchaseFailureReason.PaymentDeclined);
         }

@@ -49,13 +49,10 @@ namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration
     {
-        public bool SavedGames { get; private set; }
-
         public class Builder
         {
-            bool savedGames;
-            public Builder EnableSavedGames() { savedGames = true; return this; }
-            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration { SavedGames = savedGames }; }
+            public Builder EnableSavedGames() { return this; }
+            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
         }
     }
 }
@@ -111,7 +108,7 @@ namespace Facebook.Unity
 
 namespace SA.Analytics.Google
 {
-    public enum HitType { PAGEVIEW, SCREEN_VIEW, EVENT, TRANSACTION, ITEM, SOCIAL, EXCEPTION, TIMING }
+    public enum HitType { SCREEN_VIEW, EVENT, EXCEPTION }
 
     public static class Manager
     {
@@ -121,11 +118,6 @@ namespace SA.Analytics.Google
     // Builds each hit as Measurement Protocol parameters; Send records the finished hit.
     public class Client
     {
-        static readonly Dictionary<HitType, string> hitTypes = new Dictionary<HitType, string>
-        {
-            { HitType.PAGEVIEW, "pageview" }, { HitType.SCREEN_VIEW, "screenview" }, { HitType.EVENT, "event" }, { HitType.TRANSACTION, "transaction" },
-            { HitType.ITEM, "item" }, { HitType.SOCIAL, "social" }, { HitType.EXCEPTION, "exception" }, { HitType.TIMING, "timing" }
-        };
         List<KeyValuePair<string, string>> hit = new List<KeyValuePair<string, string>>();
         public List<string> SentHits = new List<string>();
 
@@ -138,7 +130,7 @@ namespace SA.Analytics.Google
         {
             hit = new List<KeyValuePair<string, string>>();
             Set("v", 1);
-            Set("t", hitTypes[type]);
+            Set("t", type.ToString().Replace("_", "").ToLowerInvariant());
         }
 
         public void SetScreenName(string name) { Set("cd", name); }

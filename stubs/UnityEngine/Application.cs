@@ -12,8 +12,8 @@ namespace UnityEngine
 {
     public enum LogType { Error, Assert, Warning, Log, Exception }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
-    public enum KeyCode { None, Escape, Space, Return, Q, S, D, F, H }
+    public enum HideFlags { None = 0, HideInHierarchy = 1 }
+    public enum KeyCode { None, Escape, Space, Q, S, D, F, H }
 
     public static class Application
     {
@@ -100,8 +100,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Values[key] = JsonSerializer.SerializeToElement(value); }
         public static void SetFloat(string key, float value) { Values[key] = JsonSerializer.SerializeToElement(value); }
         public static void SetString(string key, string value) { Values[key] = JsonSerializer.SerializeToElement(value); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteAll() { Values.Clear(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
     }
 
@@ -160,22 +158,13 @@ namespace UnityEngine
     public sealed class Ping
     {
         volatile bool done;
-        public string ip { get; private set; }
-        public int time { get; private set; }
         public bool isDone { get { return done; } }
 
         public Ping(string address)
         {
-            ip = Environment.GetEnvironmentVariable("GARLAVIO_PING_HOST");
-            if (string.IsNullOrEmpty(ip)) ip = "127.0.0.1";
-            new System.Net.NetworkInformation.Ping().SendPingAsync(ip, 1000).ContinueWith(t =>
-            {
-                if (t.Status == System.Threading.Tasks.TaskStatus.RanToCompletion && t.Result.Status == IPStatus.Success)
-                {
-                    time = (int)t.Result.RoundtripTime;
-                    done = true;
-                }
-            });
+            string host = Environment.GetEnvironmentVariable("GARLAVIO_PING_HOST");
+            new System.Net.NetworkInformation.Ping().SendPingAsync(string.IsNullOrEmpty(host) ? "127.0.0.1" : host, 1000).ContinueWith(t =>
+                done = t.Status == System.Threading.Tasks.TaskStatus.RanToCompletion && t.Result.Status == IPStatus.Success);
         }
     }
 

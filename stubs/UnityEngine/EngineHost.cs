@@ -45,7 +45,6 @@ namespace UnityEngine
         {
             frameCount++;
             Time.Advance(FrameStep);
-            RunStarts();
             Input.SendMouseEvents();
             RunStarts();
             foreach (Component c in components.ToArray())
@@ -291,7 +290,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time, deltaTime, unscaledTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
+        public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
         public static float timeScale = 1f;
         internal static void Advance(float step)
         {
@@ -299,7 +298,6 @@ namespace UnityEngine
             deltaTime = step * timeScale;
             time += deltaTime;
             timeSinceLevelLoad += deltaTime;
-            unscaledTime += step;
             realtimeSinceStartup += step;
         }
     }

@@ -84,12 +84,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture.name };
+            return new Sprite { name = texture.name };
         }
 
         internal static Sprite Placeholder(string name) { return new Sprite { name = name }; }
@@ -97,13 +94,12 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public static AudioClip Named(string name) { return new AudioClip { name = name }; }
+        internal static AudioClip Named(string name) { return new AudioClip { name = name }; }
     }
 
     public class Renderer : Component
     {
         public int sortingOrder;
-        public bool enabled = true;
     }
 
     public class SpriteRenderer : Renderer
@@ -114,7 +110,6 @@ namespace UnityEngine
 
     public class TextMesh : Component
     {
-        public string text;
         public Color color = Color.white;
     }
 
@@ -154,9 +149,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
@@ -164,7 +157,7 @@ namespace UnityEngine
     {
         static IEnumerable<BoxCollider2D> Colliders(int mask)
         {
-            return EngineHost.components.OfType<BoxCollider2D>().Where(b => b.isActiveAndEnabled && ((1 << b.gameObject.layer) & mask) != 0);
+            return EngineHost.components.OfType<BoxCollider2D>().Where(b => b.enabled && b.gameObject.activeInHierarchy && ((1 << b.gameObject.layer) & mask) != 0);
         }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask = -1)
@@ -181,7 +174,7 @@ namespace UnityEngine
             {
                 float near = 0f, far = distance;
                 if (!Slab(origin.x, dir.x, box.Min.x, box.Max.x, ref near, ref far) || !Slab(origin.y, dir.y, box.Min.y, box.Max.y, ref near, ref far)) continue;
-                hits.Add(new RaycastHit2D { collider = box, distance = near, point = origin + dir * near });
+                hits.Add(new RaycastHit2D { collider = box, distance = near });
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }

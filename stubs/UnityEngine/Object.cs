@@ -45,13 +45,6 @@ namespace UnityEngine
         }
         static T Instantiate<T>(T original, Transform parent, bool activate) where T : Object
         {
-            if (original is ScriptableObject || original is Sprite)
-            {
-                var copy = (T)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, new Dictionary<Object, Object>());
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
             GameObject source = GameObjectOf(original);
             var map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(source, map);
@@ -137,7 +130,6 @@ namespace UnityEngine
         bool active;
         public int layer;
         public Transform transform { get; internal set; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -211,7 +203,6 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
     }
 
@@ -230,14 +221,12 @@ namespace UnityEngine
                 if (awoken && gameObject.activeInHierarchy) EngineHost.EnabledChanged(this, value);
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
         public static void print(object message) { Debug.Log(message); }
     }
 
