@@ -129,8 +129,10 @@ public class FrameworkTests : GameTest
         PoolingMaster master = PoolingMaster.Instance;
         Host.Key(KeyCode.Space);
         Assert.Single(Kids(weapon, "Bullet1(Clone)"));
+        Assert.Contains("Weapon: Bullet1(Clone) (0.00, 1.00, ", Host.Screen());
         EngineHost.Run(0.6f);
         Assert.Empty(Kids(weapon, "Bullet1(Clone)"));
+        Assert.Contains("Weapon: " + Environment.NewLine, Host.Screen());
         Assert.False(Assert.Single(Kids(master, "Bullet1(Clone)")).gameObject.activeSelf);
         Host.Key(KeyCode.F);
         Host.Key(KeyCode.H);
@@ -153,6 +155,10 @@ public class FrameworkTests : GameTest
         Assert.Contains("popups: HelpPopup", Host.Screen());
         EngineHost.Run(1f);
         Assert.DoesNotContain("popups", Host.Screen());
+
+        // Quitting ends the scene: OnDestroy removes the sample's listeners.
+        Assert.False(Host.Execute("quit"));
+        Assert.Contains(Logs, l => l.StartsWith("[MessageDispatcherSample] Remove 100 listeners"));
         Assert.DoesNotContain(Logs, l => l.StartsWith("Exception") || l.StartsWith("Error"));
     }
 

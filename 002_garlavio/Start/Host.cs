@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using garlavio.pooling;
 using garlavio.ui;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -111,7 +112,7 @@ namespace GarlavioStart
         }
 
         /// <summary>
-        /// Runs one typed command; false once the game has quit.
+        /// Runs one typed command; false once the game has quit, and the scene then ends.
         /// </summary>
         public static bool Execute(string line)
         {
@@ -135,13 +136,15 @@ namespace GarlavioStart
             {
                 Console.WriteLine("  (could not read: " + line.Trim() + ")");
             }
+            if (EngineHost.QuitRequested) EngineHost.UnloadScene();
             return !EngineHost.QuitRequested;
         }
 
         static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
 
         /// <summary>
-        /// What would be visible: the screen and its popups, the active texts and buttons, the board.
+        /// What would be visible: the screen and its popups, the active texts and buttons, the board,
+        /// the samples' live bullets.
         /// </summary>
         public static string Screen()
         {
@@ -171,6 +174,9 @@ namespace GarlavioStart
                 s.AppendLine("  " + name + ": " + entry.Value);
             }
             s.AppendLine("buttons: " + string.Join(", ", buttons));
+            MyWeapon weapon = EngineHost.Objects.Select(o => o.GetComponent<MyWeapon>()).FirstOrDefault(w => w != null);
+            if (weapon != null)
+                s.AppendLine(weapon.name + ": " + string.Join(", ", weapon.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name + " " + t.position)));
             if (Table.tiles[0, 0] != null)
             {
                 s.AppendLine("board: tiles[a, b]; a goes up-right, b goes up-left");

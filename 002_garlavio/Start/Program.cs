@@ -19,11 +19,10 @@ namespace GarlavioStart
             while ((line = Console.ReadLine()) != null)
             {
                 Console.WriteLine("> " + line.Trim());
-                bool running = Host.Execute(line);
+                if (!Host.Execute(line)) return;
                 Console.Write(Host.Screen());
-                if (!running) return;
             }
-            Application.Quit();
+            Host.Execute("quit");
         }
     }
 }

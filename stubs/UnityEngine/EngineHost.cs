@@ -36,6 +36,14 @@ namespace UnityEngine
                 if (c is Behaviour b && !b.awoken && !b.destroyed && b.gameObject.activeInHierarchy) Awaken(b);
         }
 
+        // The end of the scene when the player quits: every live object is destroyed, so OnDisable
+        // and OnDestroy run as in Unity.
+        public static void UnloadScene()
+        {
+            foreach (GameObject go in objects.ToArray())
+                if (go.transform.parent == null) DestroyNow(go);
+        }
+
         public static void Run(float seconds)
         {
             for (int i = 0; i < Mathf.RoundToInt(seconds / FrameStep) && !QuitRequested; i++) Frame();
