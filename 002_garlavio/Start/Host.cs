@@ -174,7 +174,7 @@ namespace GarlavioStart
                 s.AppendLine("  " + name + ": " + entry.Value);
             }
             s.AppendLine("buttons: " + string.Join(", ", buttons));
-            MyWeapon weapon = EngineHost.Objects.Select(o => o.GetComponent<MyWeapon>()).FirstOrDefault(w => w != null);
+            MyWeapon weapon = UnityEngine.Object.FindObjectOfType<MyWeapon>();
             if (weapon != null)
                 s.AppendLine(weapon.name + ": " + string.Join(", ", weapon.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name + " " + t.position)));
             if (Table.tiles[0, 0] != null)
