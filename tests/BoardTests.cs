@@ -232,6 +232,13 @@ public class BoardTests : GameTest
         Assert.Equal(2, Blocks());
         EngineHost.Run(3.7f);
         Assert.Equal(3, Blocks());
+
+        // A launch with a pending restart starts the next age with its best level at zero.
+        Pref("HighestLevelThisAge", 5);
+        Pref("NeedRestartOnStart", 1);
+        Relaunch();
+        Assert.Equal(2, GamePlayerPref.Age);
+        Assert.Equal(0, GamePlayerPref.HighestLevelThisAge);
     }
 
     [Fact]

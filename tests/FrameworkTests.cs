@@ -105,6 +105,14 @@ public class FrameworkTests : GameTest
         Assert.Single(calls);
         EngineHost.Run(1f);
         Assert.Equal(2, calls.Count);
+
+        OnHandledMessage<SampleMessage> once = null;
+        once = (m, s) => { calls.Add("once"); user.RemoveListener(once); };
+        user.AddListener(once, 5);
+        user.AddListener(low, 0);
+        calls.Clear();
+        user.SendMessage(new SampleMessage());
+        Assert.Equal(new[] { "once", "low User", "plain User" }, calls);
     }
 
     [Fact]

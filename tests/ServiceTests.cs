@@ -267,6 +267,13 @@ public class ServiceTests : GameTest
         UIMaster.Instance.ShowPopup(SampleR.Popup.RewardPopup, gift);
         Assert.Equal(1, GamePlayerPref.Return);
         Assert.Equal(1, UIMaster.Instance.ActivePopup);
+
+        // An unknown popup id shows nothing and leaves switching working.
+        UIMaster.Instance.ShowPopup(999);
+        Assert.Equal(1, UIMaster.Instance.ActivePopup);
+        UIMaster.Instance.StartScreen(SampleR.Screen.Shop);
+        EngineHost.Run(0.5f);
+        Assert.Equal("ShopScreen", Current);
     }
 
     [Fact]
@@ -288,6 +295,13 @@ public class ServiceTests : GameTest
         Assert.True(Shown("No"));
         Host.Key(KeyCode.Escape);
 
+        Assert.Equal(new[] { true, false }, answers);
+        Assert.False(Shown("ConfirmPopup"));
+
+        // A dialog without a callback runs none of the earlier ones.
+        UIMaster.Instance.ShowPopup(SampleR.Popup.ConfirmPopup, new ConfirmPopupArg("Note", "Done", "Ok", OnClick: null));
+        EngineHost.Run(0.5f);
+        Host.Click("Yes");
         Assert.Equal(new[] { true, false }, answers);
         Assert.False(Shown("ConfirmPopup"));
     }

@@ -131,13 +131,10 @@ public class DialogPopup : UPopup
             L_dialogNeutral.SetTerm(NeutralButton);
         }
 
-        // A null callback keeps the previous one, so callbacks carry over from one showing to the
-        // next.
-        if (S != null)
-            CallBackActionSuccess = S;
+        // Each showing replaces both callbacks, so none carries over from an earlier popup.
+        CallBackActionSuccess = S;
 
-        if (NeutralActions != null)
-            NeutralActionCallBack = NeutralActions;
+        NeutralActionCallBack = NeutralActions;
     }
 
     public void _OpenPopup(string Title = null, string Message = null, string YesButton = null, string NoButton = null, System.Action<bool> S = null)
@@ -167,8 +164,7 @@ public class DialogPopup : UPopup
             L_dialogNo.SetTerm(NoButton);
         }
 
-        if (S != null)
-            CallBackActionSuccess = S;
+        CallBackActionSuccess = S;
     }
 
     public void _OpenPopup(string Title = null, string Message = null, string ButtonTitle = null, System.Action<bool> S = null, ConfirmPopupArg.Skills Skill = ConfirmPopupArg.Skills.None)
@@ -192,8 +188,7 @@ public class DialogPopup : UPopup
             L_dialogYes.SetTerm(ButtonTitle);
         }
 
-        if (S != null)
-            CallBackActionSuccess = S;
+        CallBackActionSuccess = S;
     }
 
     void SetupForThreeButton()
@@ -248,21 +243,19 @@ public class DialogPopup : UPopup
 
     public void _PositiveAction()
     {
-        // Throws if no callback was ever set.
-        CallBackActionSuccess(true);
+        CallBackActionSuccess?.Invoke(true);
         _DismissThisPopup();
     }
 
     public void _NegativeAction()
     {
-        CallBackActionSuccess(false);
+        CallBackActionSuccess?.Invoke(false);
         _DismissThisPopup();
     }
 
     public void _NeutralAction()
     {
-        // Throws if a neutral action was never given.
-        NeutralActionCallBack();
+        NeutralActionCallBack?.Invoke();
         _DismissThisPopup();
     }
 

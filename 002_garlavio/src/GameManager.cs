@@ -37,6 +37,7 @@ public class GameManager : MonoBehaviour
 			{
 				GamePlayerPref.Age++;
 			}
+			GamePlayerPref.HighestLevelThisAge = 0;
 			table.ResetTable();
 			SliderBarProgress.Instance._Reset();
 			GamePlayerPref.NeedRestartOnStart = false;

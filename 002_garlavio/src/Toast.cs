@@ -81,9 +81,10 @@ public static class Toast
 					S,
 					CurrentToast.GetStatic<int>("LENGTH_SHORT"));
 				CurrentToast.Call("show");
-				MonoBehaviour.StartCoroutine (WaitAndCancel(time));
 			}
 		));
+		// Coroutines start only on Unity's main thread, not in the UI-thread runnable.
+		MonoBehaviour.StartCoroutine (WaitAndCancel(time));
 	}
 	/// <summary>
 	/// Wait and cancel. This take a time, and after the time, it will automatically cancel the current toast

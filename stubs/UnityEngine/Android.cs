@@ -1,7 +1,8 @@
 // Stand-in for Unity's Android bridge (no device is rebuilt): objects keep the class name and the
-// arguments they were made with, runOnUiThread runs its runnable at once, and a toast's show and
-// cancel are logged.
+// arguments they were made with, runOnUiThread runs its runnable on another thread and waits for
+// it, and a toast's show and cancel are logged.
 using System;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -20,7 +21,7 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
-            if (methodName == "runOnUiThread" && args.Length > 0 && args[0] is AndroidJavaRunnable run) run();
+            if (methodName == "runOnUiThread" && args.Length > 0 && args[0] is AndroidJavaRunnable run) RunOnUiThread(run);
             else if (className == "android.widget.Toast" && methodName == "show") Debug.Log("[toast] " + this.args[1]);
             else if (className == "android.widget.Toast" && methodName == "cancel") Debug.Log("[toast] cancelled: " + this.args[1]);
         }
@@ -35,6 +36,20 @@ namespace UnityEngine
         }
 
         public void Dispose() { }
+
+        // The runnable runs on a separate "android-ui" thread, which the caller waits for.
+        static void RunOnUiThread(AndroidJavaRunnable run)
+        {
+            var thread = new Thread(() =>
+            {
+                try { run(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }) { Name = UiThreadName };
+            thread.Start();
+            thread.Join();
+        }
+
+        internal const string UiThreadName = "android-ui";
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -186,6 +186,8 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
+            if (System.Threading.Thread.CurrentThread.Name == AndroidJavaObject.UiThreadName)
+                throw new InvalidOperationException("StartCoroutine can only be called from the main thread.");
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");

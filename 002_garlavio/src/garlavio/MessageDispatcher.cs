@@ -136,7 +136,8 @@ namespace garlavio
             object outVar = null;
             if (priorityTypeListeners.TryGetValue(typeof(T), out outVar))
             {
-                var list = outVar as List<SortableListener<T>>;
+                // A copy, so a listener that removes itself during the send does not shift the next one.
+                var list = new List<SortableListener<T>>(outVar as List<SortableListener<T>>);
                 for (int i = 0; i < list.Count; i++)
                 {
                     var listener = list[i];
@@ -146,7 +147,7 @@ namespace garlavio
 
             if (typeListeners.TryGetValue(typeof(T), out outVar))
             {
-                var list = outVar as List<OnHandledMessage<T>>;
+                var list = new List<OnHandledMessage<T>>(outVar as List<OnHandledMessage<T>>);
                 for (int i = 0; i < list.Count; i++)
                 {
                     var listener = list[i];

@@ -298,9 +298,8 @@ namespace garlavio.ui
 		    }
 
 		    PopupController popup = FindPopupById(id);
-		    // A missing id logs an error and gives null; ContainPopup(null) is false, so
-		    // AttachPopup then receives null.
-		    if (currentScreen.ContainPopup(popup))
+		    // A missing id logs an error and gives null, which is not attached.
+		    if (popup == null || currentScreen.ContainPopup(popup))
 		    {
 				return;
 		    }
