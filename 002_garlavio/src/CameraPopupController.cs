@@ -77,10 +77,11 @@ public class CameraPopupController : UPopupAnimationBase
         isProcessing = false;
 
         byte[] bytesImage = picture.EncodeToPNG();
+        Destroy(picture);
 
         int test = 1;
 
-        string FilePath = Application.persistentDataPath + "/" + ScreenshotName + ".png";
+        string FilePath = Application.persistentDataPath + "/" + ScreenshotName + test + ".png";
 
         while (true)
         {
@@ -100,7 +101,7 @@ public class CameraPopupController : UPopupAnimationBase
 
         url = FilePath;
 
-        Share(ShareMessage, url, null, Title, "image/jpeg", true, "Share via ...");
+        Share(ShareMessage, url, null, Title, "image/png", true, "Share via ...");
 
         
     }
@@ -152,7 +153,9 @@ public class CameraPopupController : UPopupAnimationBase
         {
             using (AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent"))
             {
-                using (intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND")))
+                // A list of streams needs the multiple-item action; ACTION_SEND takes one stream.
+                string action = string.IsNullOrEmpty(url) && filePaths != null ? "ACTION_SEND_MULTIPLE" : "ACTION_SEND";
+                using (intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>(action)))
                 {
                 }
                 using (intentObject.Call<AndroidJavaObject>("setType", mimeType))

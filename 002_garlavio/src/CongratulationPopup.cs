@@ -135,11 +135,13 @@ public class CongratulationPopup : UScreenAnimationBase
     {
         base.OnDisabledScreen();
 
-        // If the screen closes before the chain finishes, the later fireworks are not spawned yet.
+        // If the screen closes before the chain finishes, the later fireworks are not spawned yet,
+        // and killing the spawned ones' tweens stops the chain from spawning them.
         foreach (GameObject firework in new[] { _fireworkEffect1, _fireworkEffect2, _fireworkEffect3, _fireworkEffectGreen })
         {
             if (firework != null)
             {
+                firework.transform.DOKill();
                 PoolingMaster.Instance.Despawn(firework);
             }
         }

@@ -9,6 +9,11 @@ public class GABugReportScreen : MonoBehaviour
         Application.logMessageReceived += Application_logMessageReceived;
     }
 
+    void OnDestroy()
+    {
+        Application.logMessageReceived -= Application_logMessageReceived;
+    }
+
     void Application_logMessageReceived(string logString, string stackTrace, LogType type)
     {
         if (type == LogType.Exception)

@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour
 	{
 		// Unlock progress moves only in the age the player bought up to and only past the best
 		// level reached there; arg1 - arg2 is the gain, e.g. 7 - 5 gives 2.
-		GamePlayerPref.OnLevelChanged += (arg1, arg2) =>
+		GamePlayerPref.OnLevelChanged += mh = (arg1, arg2) =>
 		{
 			if (GamePlayerPref.Age == GamePlayerPref.AgeBuy && GamePlayerPref.Level > GamePlayerPref.HighestLevelThisAge)
 			{
@@ -42,6 +42,14 @@ public class GameManager : MonoBehaviour
 			SliderBarProgress.Instance._Reset();
 			GamePlayerPref.NeedRestartOnStart = false;
 		}
+	}
+
+	void OnDestroy ()
+	{
+		GamePlayerPref.OnLevelChanged -= mh;
+		GamePlayerPref.OnMagicChanged -= GamePlayerPref_OnMagicChanged;
+		GamePlayerPref.OnCleanChanged -= GamePlayerPref_OnCleanChanged;
+		GamePlayerPref.OnReturnChanged -= GamePlayerPref_OnReturnChanged;
 	}
 
 	private void GamePlayerPref_OnReturnChanged(int arg1, int arg2)

@@ -12,6 +12,13 @@ public class GooglePlayServiceController : MonoBehaviour
         GamePlayerPref.OnAgeChanged += GamePlayerPref_OnAgeChanged;
     }
 
+    void OnDestroy()
+    {
+        GamePlayerPref.OnAgeBuyChanged -= GamePlayerPref_OnAgeBuyChanged;
+        GamePlayerPref.OnLevelChanged -= GamePlayerPref_OnLevelChanged;
+        GamePlayerPref.OnAgeChanged -= GamePlayerPref_OnAgeChanged;
+    }
+
     void GamePlayerPref_OnAgeChanged(int arg1, int arg2)
     {
         if (arg1 == 5)

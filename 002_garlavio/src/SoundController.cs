@@ -46,8 +46,8 @@ public class SoundController : MonoBehaviour
         {
             // A second instance destroys itself so only the first survives scene loads.
             DestroyImmediate(gameObject);
+            return;
         }
-        // Still runs after DestroyImmediate; the duplicate is already gone by then.
         DontDestroyOnLoad(gameObject);
     }
 

@@ -141,8 +141,8 @@ public class Table : MonoBehaviour
 
         if (File.Exists(Application.persistentDataPath + "/savedGame.gd"))
         {
-            FileStream file = File.Open(Application.persistentDataPath + "/savedGame.gd", FileMode.Open);
-            stateTable = ReadStates(file);
+            using (FileStream file = File.Open(Application.persistentDataPath + "/savedGame.gd", FileMode.Open))
+                stateTable = ReadStates(file);
             for (int y = 0; y <= 3; y++)
             {
                 for (int x = 0; x <= 3; x++)
@@ -165,7 +165,6 @@ public class Table : MonoBehaviour
                 }
             }
             SliderBarProgress.Instance.FindBiggestLevelInsideStateTable(tiles);
-            file.Close();
         }
         else
         {

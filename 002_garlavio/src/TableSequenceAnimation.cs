@@ -260,6 +260,7 @@ public class TableSequenceAnimation : MonoBehaviour {
 				if(Table.tiles[x, y].block != null){
 
 					Transform blockT = Table.tiles[x,y].block.transform;
+					blockT.DOKill();
 					blockT.position += (Vector3)new Vector2(0f, heightFallFromSky);
 					SpriteRenderer blockS = Table.tiles[x, y].block.GetComponent<SpriteRenderer>();
 					blockS.color = new Color(1f, 1f, 1f, 0f);

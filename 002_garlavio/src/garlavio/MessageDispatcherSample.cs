@@ -62,7 +62,7 @@ namespace garlavio
             if (Input.GetKeyDown(KeyCode.S)) {  // press s to send 
                 int times = listenerCount;
                 var startTime = DateTime.Now;
-                for (int i = 0; i <= times; i++)
+                for (int i = 0; i < times; i++)
                 {
                     this.SendMessage<NewScoreMessage>(new NewScoreMessage(UnityEngine.Random.Range(0, 10)));
                 }

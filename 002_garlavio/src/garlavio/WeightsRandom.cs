@@ -33,10 +33,11 @@ namespace garlavio
         public int Random()
         {
             // Draws a value up to the last running total and returns the first index whose total
-            // exceeds it; with totals 20, 60, 70, 100 a draw of 65 gives index 2.
+            // exceeds it; with totals 20, 60, 70, 100 a draw of 65 gives index 2. The float draw
+            // can equal the total, which gives the last index.
             float ran = UnityEngine.Random.Range(0, thresholds[thresholds.Length - 1]);
             for (int i = 0; i < thresholds.Length; i++)
-                if (ran < thresholds[i])
+                if (ran < thresholds[i] || i == thresholds.Length - 1)
                     return i;
 
             throw new Exception("WeightsRandom could not found res " + ran);

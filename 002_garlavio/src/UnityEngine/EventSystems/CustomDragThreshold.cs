@@ -34,8 +34,10 @@ namespace UnityEngine.EventSystems
         private void SetDragThreshold()
         {
             // Example: 0.5 cm at 326 dpi gives 0.5 * 326 / 2.54 = 64 pixels after truncation.
-            // Screen.dpi is 0 when the platform cannot report it, which makes the threshold 0.
-            eventSystem.pixelDragThreshold = (int)(dragThresholdCM * Screen.dpi / inchToCm);
+            // Screen.dpi is 0 when the platform cannot report it; the EventSystem's own threshold
+            // is kept then.
+            if (Screen.dpi > 0)
+                eventSystem.pixelDragThreshold = (int)(dragThresholdCM * Screen.dpi / inchToCm);
         }
     }
 

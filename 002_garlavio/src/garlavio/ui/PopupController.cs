@@ -131,9 +131,8 @@ namespace garlavio.ui
 				    shadowImage.enabled &&
 				    options.fadeDuration > 0)
             {
-                // Without SetUpdate(true) this fade uses scaled time, unlike the fade-in, so it
-                // stalls while timeScale is 0.
-                shadowImage.DOFade(0, options.fadeDuration);
+                // SetUpdate(true), as for the fade-in, so it runs while timeScale is 0.
+                shadowImage.DOFade(0, options.fadeDuration).SetUpdate(true);
             }
         }
 
