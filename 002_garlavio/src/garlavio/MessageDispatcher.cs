@@ -136,7 +136,8 @@ namespace garlavio
             object outVar = null;
             if (priorityTypeListeners.TryGetValue(typeof(T), out outVar))
             {
-                // A copy, so a listener that removes itself during the send does not shift the next one.
+                // A copy, so a listener that removes itself during the send does not shift the
+                // next one.
                 var list = new List<SortableListener<T>>(outVar as List<SortableListener<T>>);
                 for (int i = 0; i < list.Count; i++)
                 {
