@@ -41,13 +41,13 @@ public class BackgroundController : MonoBehaviour
         GamePlayerPref.OnAgeChanged += GamePlayerPref_OnAgeChanged;
     }
 
-    private void GamePlayerPref_OnAgeChanged(int arg1, int arg2)
+    private void GamePlayerPref_OnAgeChanged(int newValue, int oldValue)
     {
         // When the first argument is above 4, Age is set back to the second argument and
         // achievement progress is reported before the background is redrawn.
-        if(arg1 > 4)
+        if(newValue > 4)
         {
-            GamePlayerPref.Age = arg2;
+            GamePlayerPref.Age = oldValue;
             UnityEngine.Social.ReportProgress("ACHIEVEMENT_ID_PLACEHOLDER", 100.0, (result) =>
             {
             });

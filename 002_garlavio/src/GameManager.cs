@@ -10,17 +10,17 @@ using garlavio.ui;
 public class GameManager : MonoBehaviour
 {
 	public Table table;
-	static System.Action<int, int> mh;
+	static System.Action<int, int> levelChangedHandler;
 	// Use this for initialization
 	void Start ()
 	{
 		// Unlock progress moves only in the age the player bought up to and only past the best
-		// level reached there; arg1 - arg2 is the gain, e.g. 7 - 5 gives 2.
-		GamePlayerPref.OnLevelChanged += mh = (arg1, arg2) =>
+		// level reached there; newValue - oldValue is the gain, e.g. 7 - 5 gives 2.
+		GamePlayerPref.OnLevelChanged += levelChangedHandler = (newValue, oldValue) =>
 		{
 			if (GamePlayerPref.Age == GamePlayerPref.AgeBuy && GamePlayerPref.Level > GamePlayerPref.HighestLevelThisAge)
 			{
-				SliderBarProgress.Instance.ChangeNotifyUnlockHouse(arg1 - arg2);
+				SliderBarProgress.Instance.ChangeNotifyUnlockHouse(newValue - oldValue);
 				GamePlayerPref.HighestLevelThisAge = GamePlayerPref.Level;
 			}
 		};
@@ -46,33 +46,33 @@ public class GameManager : MonoBehaviour
 
 	void OnDestroy ()
 	{
-		GamePlayerPref.OnLevelChanged -= mh;
+		GamePlayerPref.OnLevelChanged -= levelChangedHandler;
 		GamePlayerPref.OnMagicChanged -= GamePlayerPref_OnMagicChanged;
 		GamePlayerPref.OnCleanChanged -= GamePlayerPref_OnCleanChanged;
 		GamePlayerPref.OnReturnChanged -= GamePlayerPref_OnReturnChanged;
 	}
 
-	private void GamePlayerPref_OnReturnChanged(int arg1, int arg2)
+	private void GamePlayerPref_OnReturnChanged(int newValue, int oldValue)
 	{
 		// Handlers clamp a boost count that went negative back to 0; the set re-fires the event
 		// with a non-negative value, ending the loop.
-		if (arg1 < 0)
+		if (newValue < 0)
 		{
 			GamePlayerPref.Return = 0;
 		}
 	}
 
-	private void GamePlayerPref_OnCleanChanged(int arg1, int arg2)
+	private void GamePlayerPref_OnCleanChanged(int newValue, int oldValue)
 	{
-		if (arg1 < 0)
+		if (newValue < 0)
 		{
 			GamePlayerPref.Clean = 0;
 		}
 	}
 
-	private void GamePlayerPref_OnMagicChanged(int arg1, int arg2)
+	private void GamePlayerPref_OnMagicChanged(int newValue, int oldValue)
 	{
-		if (arg1 < 0)
+		if (newValue < 0)
 		{
 			GamePlayerPref.Magic = 0;
 		}

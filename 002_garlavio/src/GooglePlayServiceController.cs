@@ -19,32 +19,32 @@ public class GooglePlayServiceController : MonoBehaviour
         GamePlayerPref.OnAgeChanged -= GamePlayerPref_OnAgeChanged;
     }
 
-    void GamePlayerPref_OnAgeChanged(int arg1, int arg2)
+    void GamePlayerPref_OnAgeChanged(int newValue, int oldValue)
     {
-        if (arg1 == 5)
+        if (newValue == 5)
         {
             Social.ReportProgress("CgkIhunXhLEGEAIQCA", 100, s => { });
         }
     }
 
-    void GamePlayerPref_OnLevelChanged(int arg1, int arg2)
+    void GamePlayerPref_OnLevelChanged(int newValue, int oldValue)
     {
         switch (GamePlayerPref.Age)
         {
             case 0:
-                UnlockAchievementAgeStone(arg1);
+                UnlockAchievementAgeStone(newValue);
                 break;
             case 1:
-                UnlockAchievementAgeClassic(arg1);
+                UnlockAchievementAgeClassic(newValue);
                 break;
             case 2:
-                UnlockAchievementAgeMedevial(arg1);
+                UnlockAchievementAgeMedevial(newValue);
                 break;
             case 3:
-                UnlockAchievementAgeGlobal(arg1);
+                UnlockAchievementAgeGlobal(newValue);
                 break;
             case 4:
-                UnlockAchievementAgeSpace(arg1);
+                UnlockAchievementAgeSpace(newValue);
                 break;
             default:
                 break;
@@ -194,22 +194,22 @@ public class GooglePlayServiceController : MonoBehaviour
                 break;
         }
     }
-    void GamePlayerPref_OnAgeBuyChanged(int arg1, int arg2)
+    void GamePlayerPref_OnAgeBuyChanged(int newValue, int oldValue)
     {
 
-        if (arg1 == 1)
+        if (newValue == 1)
         {
             Social.ReportProgress("CgkIhunXhLEGEAIQAQ", 100, s => { });
         }
-        else if (arg1 == 2)
+        else if (newValue == 2)
         {
             Social.ReportProgress("CgkIhunXhLEGEAIQAg", 100, s => { });
         }
-        else if (arg1 == 3)
+        else if (newValue == 3)
         {
             Social.ReportProgress("CgkIhunXhLEGEAIQBg", 100, s => { });
         }
-        else if (arg1 == 4)
+        else if (newValue == 4)
         {
             Social.ReportProgress("CgkIhunXhLEGEAIQBw", 100, s => { });
         }

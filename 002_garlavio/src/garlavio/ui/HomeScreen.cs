@@ -66,15 +66,15 @@ namespace garlavio.ui
             GamePlayerPref.OnGameOverChanged += GamePlayerPref_OnGameOverChanged;
         }
 
-        void GamePlayerPref_OnAgeChanged(int arg1, int arg2)
+        void GamePlayerPref_OnAgeChanged(int newValue, int oldValue)
         {
-            if (arg1 > 4)
+            if (newValue > 4)
             {
-                GamePlayerPref.Age = arg2;
+                GamePlayerPref.Age = oldValue;
             }
-            if (arg1 > GamePlayerPref.AgeBuy && arg1 <= 4)
+            if (newValue > GamePlayerPref.AgeBuy && newValue <= 4)
             {
-                GamePlayerPref.AgeBuy = arg1;
+                GamePlayerPref.AgeBuy = newValue;
             }
         }
 
