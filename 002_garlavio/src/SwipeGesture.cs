@@ -28,7 +28,7 @@ public class SwipeGesture : MonoBehaviour {
 				if (validInput) {
 					// Only touch 0 is tracked; one swipe fires per touch, after it travels 0.4
 					// world units.
-					endPosition = (Vector2)Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
+					endPosition = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 					float swipelength = Vector2.Distance (startPosition, endPosition);
 					if (swipelength >= 0.4f) {
 						validInput = false;
@@ -48,7 +48,7 @@ public class SwipeGesture : MonoBehaviour {
 			if (Input.GetTouch (0).phase == TouchPhase.Began) {
 				// Start is set only on the Began phase, so a touch starting over UI is ignored
 				// until the next touch.
-				startPosition = (Vector2)Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
+				startPosition = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 				//If we touch a UI element nothing will be processed
 				if(EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)){
 					validInput = false;
@@ -70,18 +70,18 @@ public class SwipeGesture : MonoBehaviour {
 		// world origin is ignored.
 		if(startPosition != endPosition && startPosition != Vector2.zero && endPosition != Vector2.zero && DataManager.Instance.isGo){
 			Vector2 swipeDirection = endPosition - startPosition;
-			float angleMoveRight = Vector2.Angle(swipeDirection,Vector2.up);
-			float angleMoveLeft = Vector2.Angle(swipeDirection, -Vector2.up);
+			float angleFromUp = Vector2.Angle(swipeDirection,Vector2.up);
+			float angleFromDown = Vector2.Angle(swipeDirection, -Vector2.up);
 		   
 			// Right and left need an angle under 90 degrees from up or down; a swipe is matched by
 			// the first branch that fits.
-			if(startPosition.x <= endPosition.x && angleMoveRight >= 0 && angleMoveRight < 90){
+			if(startPosition.x <= endPosition.x && angleFromUp >= 0 && angleFromUp < 90){
 				GetComponent<Table>().MoveBlock(SwipeDirection.RIGHT);
-			} else if (startPosition.x > endPosition.x &&angleMoveLeft >= 0 && angleMoveLeft < 90) {
+			} else if (startPosition.x > endPosition.x &&angleFromDown >= 0 && angleFromDown < 90) {
 				GetComponent<Table>().MoveBlock(SwipeDirection.LEFT);
-			} else if(startPosition.y <= endPosition.y && angleMoveLeft >= 90 && angleMoveLeft <= 180){
+			} else if(startPosition.y <= endPosition.y && angleFromDown >= 90 && angleFromDown <= 180){
 				GetComponent<Table>().MoveBlock(SwipeDirection.UP);
-			} else if(startPosition.y > endPosition.y && angleMoveRight >= 90 && angleMoveRight <= 180){
+			} else if(startPosition.y > endPosition.y && angleFromUp >= 90 && angleFromUp <= 180){
 				GetComponent<Table>().MoveBlock(SwipeDirection.DOWN);
 			}
 			// These assign the parameters, not the fields.

@@ -28,14 +28,14 @@ public class Table : MonoBehaviour
 
     public int numberBlockMoved = 0;
 
-    private int sortingLayer = 16;
+    private int tileSortingOrder = 16;
 
     private int score = 0;
 
     private int BlockX;
     private int BlockY;
 
-    private Vector2 vector = Vector2.zero;
+    private Vector2 moveDirection = Vector2.zero;
 
     private Color colorTile = new Color32(107, 107, 107, 255);
 
@@ -81,19 +81,19 @@ public class Table : MonoBehaviour
         {
             // 80% of spawns are level 0 (score 2) and 20% level 1 (score 4), indexed into
             // scoreLevel.
-            int randomNumber = 1;
+            int spawnLevel = 1;
             if (UnityEngine.Random.value < 0.8f)
             {
-                randomNumber = 0;
+                spawnLevel = 0;
             }
-            SpawnBlock(randomNumber);
+            SpawnBlock(spawnLevel);
 
             AddScore();
         }
     }
 
     //xác định xem vùng ta dừng có thực sự di chuyển dc 1 khoảng cách nào đó không?
-    private IEnumerator TryToSolveMyProblem()
+    private IEnumerator SaveStateIfMoved()
     {
         // Input stays blocked while this runs, and is released after the check.
         DataManager.Instance.isGo = false;
@@ -126,13 +126,13 @@ public class Table : MonoBehaviour
                 // xTable and yTable shift the whole grid origin as tiles are laid out; blockPos
                 // reads them, so the order of these updates decides every tile position.
                 xTable -= 0.94f;
-                GameObject obj = Instantiate(tile, (Vector3)blockPos(y, x), Quaternion.Euler(0, 0, 0));
+                GameObject obj = Instantiate(tile, blockPos(y, x), Quaternion.Euler(0, 0, 0));
                 tiles[y, x] = obj.GetComponent<Tile>();
-                tiles[y, x].GetComponent<SpriteRenderer>().sortingOrder = sortingLayer;
+                tiles[y, x].GetComponent<SpriteRenderer>().sortingOrder = tileSortingOrder;
                 tiles[y, x].GetComponent<SpriteRenderer>().sprite = AgesSetting.Instance.Ages[GamePlayerPref.Age].TileType;
                 // Sorting order drops by one per tile, from 16 down to 1, so later rows draw
                 // behind earlier ones; blocks sit 20 above their tile.
-                sortingLayer--;
+                tileSortingOrder--;
             }
 
             yTable += 0.73f;
@@ -152,7 +152,7 @@ public class Table : MonoBehaviour
                     if (stateTable[stateTable.Count - 1][y, x] > -100)
                     {
                         var obj = PoolingMaster.Instance.Spawn(block);
-                        obj.transform.position = (Vector3)blockPos(y, x);
+                        obj.transform.position = blockPos(y, x);
                         obj.GetComponent<SpriteRenderer>().sprite = AgesSetting.Instance.Ages[GamePlayerPref.Age].Level[stateTable[stateTable.Count - 1][y, x]];
                         obj.GetComponent<Block>().level = stateTable[stateTable.Count - 1][y, x];
                         obj.GetComponent<SpriteRenderer>().sortingOrder = tiles[y, x].GetComponent<SpriteRenderer>().sortingOrder + 20;
@@ -188,7 +188,6 @@ public class Table : MonoBehaviour
 
     public bool CheckToClean()
     {
-        bool check = false;
         for (int y = 0; y <= 3; y++)
         {
             for (int x = 0; x <= 3; x++)
@@ -208,7 +207,7 @@ public class Table : MonoBehaviour
                                     {
                                         if (tiles[y1, x1].block.level >= 1)
                                         {
-                                            return check = true;
+                                            return true;
                                         }
                                     }
                                 }
@@ -227,7 +226,7 @@ public class Table : MonoBehaviour
                                     {
                                         if (tiles[y1, x1].block.level >= 2)
                                         {
-                                            return check = true;
+                                            return true;
                                         }
                                     }
                                 }
@@ -237,7 +236,7 @@ public class Table : MonoBehaviour
                 }
             }
         }
-        return check;
+        return false;
     }
 
     public void DeleteBlock(int lv)
@@ -310,7 +309,7 @@ public class Table : MonoBehaviour
                 if (stateTable[stateTable.Count - 2][y, x] > -100)
                 {
                     var obj = PoolingMaster.Instance.Spawn(block);
-                    obj.transform.position = (Vector3)blockPos(y, x);
+                    obj.transform.position = blockPos(y, x);
                     obj.GetComponent<SpriteRenderer>().sprite = AgesSetting.Instance.Ages[GamePlayerPref.Age].Level[stateTable[stateTable.Count - 2][y, x]];
                     obj.GetComponent<Block>().level = stateTable[stateTable.Count - 2][y, x];
                     obj.GetComponent<SpriteRenderer>().sortingOrder = tiles[y, x].GetComponent<SpriteRenderer>().sortingOrder + 20;
@@ -462,22 +461,22 @@ public class Table : MonoBehaviour
     {
         score += scoreLevel[lv];
         spawnWaiting = false;
-        bool spawnExc = true;
+        bool searchingEmptyCell = true;
         int blockX = 0;
         int blockY = 0;
         // Retries random cells until one is empty; on a full board this loop never ends, so
         // callers must spawn only when a cell is free.
-        while (spawnExc)
+        while (searchingEmptyCell)
         {
             blockX = UnityEngine.Random.Range(0, 4);
             blockY = UnityEngine.Random.Range(0, 4);
             if (tiles[blockX, blockY].block == null)
             {
-                spawnExc = false;
+                searchingEmptyCell = false;
             }
         }
         var obj = PoolingMaster.Instance.Spawn(block);
-        obj.transform.position = (Vector3)blockPos(blockX, blockY);
+        obj.transform.position = blockPos(blockX, blockY);
         obj.GetComponent<SpriteRenderer>().sprite = AgesSetting.Instance.Ages[GamePlayerPref.Age].Level[lv];
         obj.GetComponent<Block>().level = lv;
         obj.GetComponent<SpriteRenderer>().sortingOrder = tiles[blockX, blockY].GetComponent<SpriteRenderer>().sortingOrder + 20;
@@ -489,13 +488,13 @@ public class Table : MonoBehaviour
 
     public void MoveBlock(int dir)
     {
-        StartCoroutine(TryToSolveMyProblem());
+        StartCoroutine(SaveStateIfMoved());
         // The outer index is the first tile coordinate and the movement vector changes the second
         // one, so each inner loop starts from the edge the blocks move toward and blocks nearer
         // that edge settle first.
-        if (dir == 0)               //up
+        if (dir == SwipeDirection.UP)
         {
-            vector = Vector2.up;
+            moveDirection = Vector2.up;
             for (int y1 = 0; y1 <= 3; y1++)
             {
                 for (int x1 = 3; x1 >= 0; x1--)
@@ -504,9 +503,9 @@ public class Table : MonoBehaviour
                 }
             }
         }
-        else if (dir == 1) //Down
+        else if (dir == SwipeDirection.DOWN)
         {
-            vector = -Vector2.up;
+            moveDirection = -Vector2.up;
             for (int y1 = 0; y1 <= 3; y1++)
             {
                 for (int x1 = 0; x1 <= 3; x1++)
@@ -515,9 +514,9 @@ public class Table : MonoBehaviour
                 }
             }
         }
-        else if (dir == 2) //Left
+        else if (dir == SwipeDirection.LEFT)
         {
-            vector = -Vector2.right;
+            moveDirection = -Vector2.right;
             for (int y1 = 0; y1 <= 3; y1++)
             {
                 for (int x1 = 0; x1 <= 3; x1++)
@@ -526,9 +525,9 @@ public class Table : MonoBehaviour
                 }
             }
         }
-        else if (dir == 3) //Right
+        else if (dir == SwipeDirection.RIGHT)
         {
-            vector = Vector2.right;
+            moveDirection = Vector2.right;
             for (int y1 = 3; y1 >= 0; y1--)
             {
                 for (int x1 = 0; x1 <= 3; x1++)
@@ -555,25 +554,23 @@ public class Table : MonoBehaviour
             {
 
                 vec = currentVec;
-                currentVec = new Vector2(vec.x + vector.x, vec.y + vector.y);
+                currentVec = new Vector2(vec.x + moveDirection.x, vec.y + moveDirection.y);
                 Xround = Mathf.RoundToInt(currentVec.x);
                 Yround = Mathf.RoundToInt(currentVec.y);
             }
             while (isInArea(currentVec) && tiles[Xround, Yround].block == null);
-            int XRound = Mathf.RoundToInt(currentVec.x);
-            int YRound = Mathf.RoundToInt(currentVec.y);
 
             int XRoundVec = Mathf.RoundToInt(vec.x);
             int YRoundVec = Mathf.RoundToInt(vec.y);
 
             // A block merges only with an equal-level neighbour that has not already merged this
             // move, so one swipe cannot chain two merges into the same block.
-            if (isInArea(currentVec) && !tiles[XRound, YRound].block.combined && tiles[XRound, YRound].block.level == tiles[x, y].block.level)
+            if (isInArea(currentVec) && !tiles[Xround, Yround].block.combined && tiles[Xround, Yround].block.level == tiles[x, y].block.level)
             {
                 moved = false; // dừng hoạt động
                 tiles[x, y].Detach();
-                tiles[XRound, YRound].block.combined = true;
-                block.Combine(XRound, YRound);
+                tiles[Xround, Yround].block.combined = true;
+                block.Combine(Xround, Yround);
 
                 numberBlockMoved += 1;
             }
@@ -603,7 +600,6 @@ public class Table : MonoBehaviour
     {
         if (!moved)
         {
-            moved = false;
             for (int x = 0; x <= 3; x++)
             {
                 for (int y = 0; y <= 3; y++)

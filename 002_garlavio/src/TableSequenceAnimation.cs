@@ -201,7 +201,7 @@ public class TableSequenceAnimation : MonoBehaviour {
 					SpriteRenderer blockS = Table.tiles[x, y].block.GetComponent<SpriteRenderer>();
 
 					blockS.DOKill();
-					blockS.DOFade(alphavalue, totalTime).SetEase(easeType).SetDelay(delay);;
+					blockS.DOFade(alphavalue, totalTime).SetEase(easeType).SetDelay(delay);
 				}
 			}
 		}
