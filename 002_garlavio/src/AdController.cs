@@ -20,7 +20,7 @@ public class AdController : MonoBehaviour
 
     private bool isReceive = false;
 
-    private int CleanI, UndoI, MagicI;
+    private int cleanCount, undoCount, magicCount;
 
     private static AdController _isntace;
     public static AdController Instance
@@ -76,17 +76,17 @@ public class AdController : MonoBehaviour
     public void GiveDailyReward()
     {
         LogicReward(3, 5, Constants.CleanChance, Constants.UndoChance, Constants.MagicChance);
-        UIMaster.Instance.ShowPopup(Popup.RewardPopup, new RewardPopupArg("Daily Reward", "You get:", UndoI, CleanI, MagicI));
+        UIMaster.Instance.ShowPopup(Popup.RewardPopup, new RewardPopupArg("Daily Reward", "You get:", undoCount, cleanCount, magicCount));
     }
 
     //Nhận thường sau khi xem ADS
     public void RewardingAfterFinishAds()
     {
         LogicReward(1, 3, Constants.CleanChance, Constants.UndoChance, Constants.MagicChance);
-        UIMaster.Instance.ShowPopup(Popup.RewardPopup, new RewardPopupArg("Reward", "You receive:", UndoI, CleanI, MagicI));
+        UIMaster.Instance.ShowPopup(Popup.RewardPopup, new RewardPopupArg("Reward", "You receive:", undoCount, cleanCount, magicCount));
     }
 
-    public void LogicReward(int minItems, int maxItems, int Clean, int Undo, int Magic)
+    public void LogicReward(int minItems, int maxItems, int cleanChance, int undoChance, int magicChance)
     {
 
         #region "Clac random numbers"
@@ -111,23 +111,23 @@ public class AdController : MonoBehaviour
 
         // Each item is rolled separately, weighted by the Clean, Undo and Magic chances in that
         // order over a 1..sum range.
-        maxChance = Clean + Undo + Magic;
-        CleanI = 0; UndoI = 0; MagicI = 0;
+        maxChance = cleanChance + undoChance + magicChance;
+        cleanCount = 0; undoCount = 0; magicCount = 0;
 
         for (int i = 1; i <= itemsNumber; i++)
         {
             int rewardedItem = UnityEngine.Random.Range(1, maxChance + 1);     //assigning random chances values.
-            if (rewardedItem <= Clean)                                            //assigning Clean If drop chance falls into selected item chance. 
+            if (rewardedItem <= cleanChance)                                          //assigning Clean If drop chance falls into selected item chance. 
             {
-                CleanI++;
+                cleanCount++;
             }
-            else if (rewardedItem <= Clean + Undo)                                        //assigning rewarded item Undo
+            else if (rewardedItem <= cleanChance + undoChance)                                      //assigning rewarded item Undo
             {
-                UndoI++;
+                undoCount++;
             }
             else if (rewardedItem <= maxChance)                                      //assigning rewarded Magic
             {
-                MagicI++;
+                magicCount++;
             }
         }
         #endregion

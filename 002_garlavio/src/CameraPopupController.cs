@@ -15,7 +15,7 @@ public class CameraPopupController : UPopupAnimationBase
     [HideInInspector]
     public string ScreenshotName = "Screenshot.png";
 
-    private string url;
+    private string screenshotPath;
 
     public GameObject[] ObjectToDisableForPics;
 
@@ -64,7 +64,7 @@ public class CameraPopupController : UPopupAnimationBase
 
         yield return new WaitForEndOfFrame();
 
-        Texture2D picture = getImage() as Texture2D;
+        Texture2D picture = getImage();
 
         do
         {
@@ -79,43 +79,42 @@ public class CameraPopupController : UPopupAnimationBase
         byte[] bytesImage = picture.EncodeToPNG();
         Destroy(picture);
 
-        int test = 1;
+        int fileIndex = 1;
 
-        string FilePath = Application.persistentDataPath + "/" + ScreenshotName + test + ".png";
+        string FilePath = Application.persistentDataPath + "/" + ScreenshotName + fileIndex + ".png";
 
         while (true)
         {
             if (File.Exists(FilePath))
             {
-                test++;
-                FilePath = Application.persistentDataPath + "/" + ScreenshotName + test + ".png";
+                fileIndex++;
+                FilePath = Application.persistentDataPath + "/" + ScreenshotName + fileIndex + ".png";
             }
             else
             {
                 break;
             }
         }
-        FilePath = Application.persistentDataPath + "/" + ScreenshotName + test + ".png";
 
         File.WriteAllBytes(FilePath, bytesImage);
 
-        url = FilePath;
+        screenshotPath = FilePath;
 
-        Share(ShareMessage, url, null, Title, "image/png", true, "Share via ...");
+        Share(ShareMessage, screenshotPath, null, Title, "image/png", true, "Share via ...");
 
         
     }
 
     Texture2D getImage()
     {
-        Vector3 testTransform = Camera.main.WorldToScreenPoint(BottomGameObject.transform.position);
+        Vector3 bottomScreenPoint = Camera.main.WorldToScreenPoint(BottomGameObject.transform.position);
 
-        Rect test = new Rect(0, testTransform.y, Screen.width, Screen.height - testTransform.y);
+        Rect captureRect = new Rect(0, bottomScreenPoint.y, Screen.width, Screen.height - bottomScreenPoint.y);
 
-        Debug.Log(test);
+        Debug.Log(captureRect);
 
-        Texture2D screenImage = new Texture2D((int)test.width, (int)test.height);
-        screenImage.ReadPixels(test, 0, 0);
+        Texture2D screenImage = new Texture2D((int)captureRect.width, (int)captureRect.height);
+        screenImage.ReadPixels(captureRect, 0, 0);
         screenImage.Apply();
         isProcessing = true;
         foreach (GameObject item in ObjectToDisableForPics)

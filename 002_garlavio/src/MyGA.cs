@@ -15,7 +15,7 @@ public class MyGA
 	const string PURCHASE_CLICKED_EVENT = "Purchase clicked";
 	const string PURCHASE_COMPLETED_EVENT = "Purchase completed";
 	const string PURCHASE_FAILED_EVENT = "Purchase failed";
-	const string START_CAMPAIGN = "Start Age";
+	const string START_AGE_EVENT = "Start Age";
 
 	public static void ReportScreen(string screenName) {
 		GABuilder.BuildScreen(screenName).Send();
@@ -23,7 +23,7 @@ public class MyGA
 
 	public static void ReportStartAge(int ageIndex) {
 		// The age index is appended to the action, e.g. "Start Age" + 3 gives "Start Age3".
-		GABuilder.BuildEvent(GAME_EVENT_CATE, START_CAMPAIGN + ageIndex, null, 1).Send();
+		GABuilder.BuildEvent(GAME_EVENT_CATE, START_AGE_EVENT + ageIndex, null, 1).Send();
 	}
 
 	public static void ReportUsedUndo() {

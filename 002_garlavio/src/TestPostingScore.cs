@@ -10,11 +10,11 @@ public class TestPostingScore : MonoBehaviour {
 
 	void GetScore()
 	{
-		string stringato = ScoreInput.GetComponent<Text> ().text;
-		stringato = stringato.Trim ();
+		string scoreText = ScoreInput.GetComponent<Text> ().text;
+		scoreText = scoreText.Trim ();
 		// int.Parse throws on empty or non-numeric text, and nothing after it runs. Trim only
 		// removes surrounding whitespace.
-		score = int.Parse (stringato);
+		score = int.Parse (scoreText);
 	}
 	public void PostScore()
 	{
