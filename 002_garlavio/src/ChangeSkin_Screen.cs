@@ -61,13 +61,13 @@ public class ChangeSkin_Screen : UPopupAnimationBase
             GamePlayerPref.AgeBuy = GamePlayerPref.Age;
         }
 
-        int Ages = GamePlayerPref.Age;
-        Unlock(Ages);
+        int age = GamePlayerPref.Age;
+        Unlock(age);
         //Setting the indicator Position to where the player is.
-        Transform T = SkinList.transform.GetChild(Ages);
-        float Text = T.Find("Text").position.y;
-        Vector3 C = SkinIndicator.transform.position;
-        SkinIndicator.transform.position = new Vector3(C.x, Text, C.z);
+        Transform row = SkinList.transform.GetChild(age);
+        float rowY = row.Find("Text").position.y;
+        Vector3 indicatorPos = SkinIndicator.transform.position;
+        SkinIndicator.transform.position = new Vector3(indicatorPos.x, rowY, indicatorPos.z);
     }
 
     public void ChangeAge(int Age)
@@ -75,14 +75,14 @@ public class ChangeSkin_Screen : UPopupAnimationBase
         if (Age ==  GamePlayerPref.Age)
             return;
 
-        Transform T = SkinList.transform.GetChild(Age);
-        Transform Lock = T.Find("Lock");
+        Transform row = SkinList.transform.GetChild(Age);
+        Transform Lock = row.Find("Lock");
 
         // A row with its Lock hidden counts as unlocked; Unlock is what hides it.
         if (!Lock.gameObject.activeSelf)
         {
             //Agree to switch Age
-            AgreeSwitchAge(Age, T);
+            AgreeSwitchAge(Age, row);
         }
         else
         {
@@ -91,11 +91,10 @@ public class ChangeSkin_Screen : UPopupAnimationBase
         }
     }
 
-    void MoveIndicator(int Age,Transform Level)
+    void MoveIndicator(int Age,Transform row)
     {
         Transform MyTransform = SkinIndicator.transform;
-        float Text = Level.Find("Text").position.y;
-        Vector3 C = SkinIndicator.transform.position;
+        float rowY = row.Find("Text").position.y;
 
         // Age changes only while it is under 5; from 5 on, the indicator still moves but the
         // stored era stays put.
@@ -104,19 +103,19 @@ public class ChangeSkin_Screen : UPopupAnimationBase
             GamePlayerPref.Age = Age;
         }
 
-        MyTransform.DOMoveY(Text, 0.6f).SetEase(Ease.OutQuad);
+        MyTransform.DOMoveY(rowY, 0.6f).SetEase(Ease.OutQuad);
     }
 
-    void AgreeSwitchAge(int Age, Transform T)
+    void AgreeSwitchAge(int Age, Transform row)
     {
         //Setting the String for notification for Message Popup
-        GlobalVariable.String = T.Find("Text").GetComponent<Text>().text;
+        GlobalVariable.String = row.Find("Text").GetComponent<Text>().text;
 
         this.ShowPopup(SampleR.Popup.ConfirmPopup, new ConfirmPopupArg("Change Age", "term_ChangeAge", "Yes", "No", (bool Successful) =>
         {
             if (Successful)
             {
-                MoveIndicator(Age, T);
+                MoveIndicator(Age, row);
                 // The restart runs after MoveIndicator so that it and the report below already see
                 // the new Age.
                 GameM.RestartWithoutAge();
@@ -203,28 +202,28 @@ public class ChangeSkin_Screen : UPopupAnimationBase
 
         Unlock(GamePlayerPref.AgeBuy);
 
-        StartCoroutine(ChangeSkin());
+        StartCoroutine(PlaceIndicatorNextFrame());
     }
 
-    IEnumerator ChangeSkin()
+    IEnumerator PlaceIndicatorNextFrame()
     {
         // Waits one frame so the layout has placed the rows before the Text position is read.
         yield return null;
-        Transform T = SkinList.transform.GetChild(GamePlayerPref.Age);
-        float Text = T.Find("Text").position.y;
-        Vector3 C = SkinIndicator.transform.position;
-        SkinIndicator.transform.position = new Vector3(C.x, Text, C.z);
+        Transform row = SkinList.transform.GetChild(GamePlayerPref.Age);
+        float rowY = row.Find("Text").position.y;
+        Vector3 indicatorPos = SkinIndicator.transform.position;
+        SkinIndicator.transform.position = new Vector3(indicatorPos.x, rowY, indicatorPos.z);
     }
 
-    void Unlock(int Ages)
+    void Unlock(int lastAge)
     {
-        // Inclusive bound: Ages = 2 unlocks rows 0, 1 and 2.
-        for (int i = 0; i <= Ages; i++)
+        // Inclusive bound: lastAge = 2 unlocks rows 0, 1 and 2.
+        for (int i = 0; i <= lastAge; i++)
         {
-            Transform T = SkinList.transform.GetChild(i);
-            T.Find("Lock").gameObject.SetActive(false);
-            T.Find("Text").GetComponent<Text>().color = TextUnlockColor;
-            T.Find("Image").GetComponent<Image>().color = ImageUnlockColor;
+            Transform row = SkinList.transform.GetChild(i);
+            row.Find("Lock").gameObject.SetActive(false);
+            row.Find("Text").GetComponent<Text>().color = TextUnlockColor;
+            row.Find("Image").GetComponent<Image>().color = ImageUnlockColor;
         }
     }
 

@@ -96,7 +96,7 @@ public class DialogPopup : UPopup
         Dismiss();
     }
 
-    public void _OpenPopup(string Title = null, string Message = null, string YesButton = null, string NoButton = null, System.Action<bool> S = null, string NeutralButton = null, System.Action NeutralActions = null)
+    public void _OpenPopup(string Title = null, string Message = null, string YesButton = null, string NoButton = null, System.Action<bool> Callback = null, string NeutralButton = null, System.Action NeutralActions = null)
     {
         SetupForThreeButton();
         if (Title != null)
@@ -132,12 +132,12 @@ public class DialogPopup : UPopup
         }
 
         // Each showing replaces both callbacks, so none carries over from an earlier popup.
-        CallBackActionSuccess = S;
+        CallBackActionSuccess = Callback;
 
         NeutralActionCallBack = NeutralActions;
     }
 
-    public void _OpenPopup(string Title = null, string Message = null, string YesButton = null, string NoButton = null, System.Action<bool> S = null)
+    public void _OpenPopup(string Title = null, string Message = null, string YesButton = null, string NoButton = null, System.Action<bool> Callback = null)
     {
         SetupForTwoButton();
         if (Title != null)
@@ -164,10 +164,10 @@ public class DialogPopup : UPopup
             L_dialogNo.SetTerm(NoButton);
         }
 
-        CallBackActionSuccess = S;
+        CallBackActionSuccess = Callback;
     }
 
-    public void _OpenPopup(string Title = null, string Message = null, string ButtonTitle = null, System.Action<bool> S = null, ConfirmPopupArg.Skills Skill = ConfirmPopupArg.Skills.None)
+    public void _OpenPopup(string Title = null, string Message = null, string ButtonTitle = null, System.Action<bool> Callback = null, ConfirmPopupArg.Skills Skill = ConfirmPopupArg.Skills.None)
     {
         SetupForOneButton();
         if (Title != null)
@@ -188,7 +188,7 @@ public class DialogPopup : UPopup
             L_dialogYes.SetTerm(ButtonTitle);
         }
 
-        CallBackActionSuccess = S;
+        CallBackActionSuccess = Callback;
     }
 
     void SetupForThreeButton()

@@ -36,7 +36,7 @@ public class TutorialController : MonoBehaviour {
 	/// Type of the last hint switched to while the text was visible. It is static, so it outlives
 	/// this instance. -1 means none yet.
 	/// </summary>
-	static int n = -1;
+	static int lastShownType = -1;
 	/// <summary>
 	/// The time will take to stand still
 	/// </summary>
@@ -143,14 +143,15 @@ public class TutorialController : MonoBehaviour {
 	IEnumerator DoAnimatedStuff(float time, float fade, int type, string term)
 	{
 		// If the text is visible and the type changed, the old hint fades out first. The same type
-		// skips that and just restarts the hold. n is updated only in the visible branch.
+		// skips that and just restarts the hold. lastShownType is updated only in the visible
+		// branch.
 		if (MyTutorialText.gameObject.activeInHierarchy)
 		{
-			if (type != n) 
+			if (type != lastShownType) 
 			{
 				MyTutorialText.DOKill ();
 				MyTutorialText.DOFade (0f, fade);
-				n = type;
+				lastShownType = type;
 				yield return new WaitForSeconds (fade);
 			}
 		}
