@@ -12,9 +12,9 @@ namespace garlavio
         {
             if (!typeof(T).IsEnum) throw new ArgumentException(String.Format("Argumnent {0} is not an Enum", typeof(T).FullName));
 
-            T[] Arr = (T[])Enum.GetValues(src.GetType());
-            int j = Array.IndexOf<T>(Arr, src) + 1;
-            return (Arr.Length == j) ? Arr[0] : Arr[j];
+            T[] values = (T[])Enum.GetValues(src.GetType());
+            int nextIndex = Array.IndexOf<T>(values, src) + 1;
+            return (values.Length == nextIndex) ? values[0] : values[nextIndex];
         }
     }
 }

@@ -62,10 +62,10 @@ namespace garlavio
                 list = new List<SortableListener<T>>();
                 priorityTypeListeners.Add(typeof(T), list);
             }
-            var sortALe = new SortableListener<T>();
-            sortALe.callback = callback;
-            sortALe.priority = priority;
-            list.Add(sortALe);
+            var listener = new SortableListener<T>();
+            listener.callback = callback;
+            listener.priority = priority;
+            list.Add(listener);
             // Re-sorted on every add; equal priorities have no guaranteed relative order, since
             // List.Sort is unstable.
             list.Sort();
@@ -79,10 +79,7 @@ namespace garlavio
         {
             if (!RemoveListenerFromPriority<T>(callBack))
             {
-                if (!RemoveListenerFromNonPriority<T>(callBack))
-                {
-                    return;
-                }
+                RemoveListenerFromNonPriority<T>(callBack);
             }
         }
 

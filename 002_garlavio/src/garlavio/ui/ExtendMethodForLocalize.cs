@@ -9,9 +9,9 @@ namespace garlavio.ui
         /// <summary>
         /// Needs a Localize component on the same object as the label.
         /// </summary>
-        public static void SetTerm(this Text a,string t)
+        public static void SetTerm(this Text label,string term)
         {
-            a.GetComponent<Localize>().SetTerm(t);
+            label.GetComponent<Localize>().SetTerm(term);
         }
     }
 }

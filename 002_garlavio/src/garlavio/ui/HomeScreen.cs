@@ -104,7 +104,7 @@ namespace garlavio.ui
         IEnumerator WaitTakePic(System.Action Callback)
         {
             SP.Snap();
-            yield return new WaitUntil(() => SP.isProcessing == true);
+            yield return new WaitUntil(() => SP.isProcessing);
             Callback();
         }
 
@@ -194,15 +194,15 @@ namespace garlavio.ui
 
         public void _OpenLeaderBoard()
         {
-            if (Social.localUser.authenticated == true)
+            if (Social.localUser.authenticated)
             {
                 PlayGamesPlatform.Instance.ShowLeaderboardUI("CgkIhunXhLEGEAIQBQ");
             }
             else
             {
-                Social.localUser.Authenticate((bool s) =>
+                Social.localUser.Authenticate((bool success) =>
                 {
-                    if (s == true)
+                    if (success)
                     {
                         Social.ShowLeaderboardUI();
                     }

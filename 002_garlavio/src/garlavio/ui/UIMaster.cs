@@ -102,14 +102,14 @@ namespace garlavio.ui
 
 	    private void ShowFirstScreen()
 	    {
-			ScreenController withFirstShowScreen = null;
+			ScreenController firstScreen = null;
 		    // firstScreenIndex counts from 1; 0 means the first screen already active in the
 		    // hierarchy is used, and the other active screens are hidden.
 		    if (firstScreenIndex > 0)
 		    {
 			    // Example: firstScreenIndex 2 selects screens[1]. The loop below then hides every
 			    // screen, including this one, and EnableScreen turns it back on.
-			    withFirstShowScreen = screens[firstScreenIndex - 1];
+			    firstScreen = screens[firstScreenIndex - 1];
                 
                 for (int i = 0; i < screens.Count; i++)
                 {
@@ -124,9 +124,9 @@ namespace garlavio.ui
                     ScreenController screen = screens[i];
                     if (screen.Active)
                     {
-                        if (!withFirstShowScreen)
+                        if (!firstScreen)
                         {
-                            withFirstShowScreen = screen;
+                            firstScreen = screen;
                         }
                         else
                         {
@@ -139,7 +139,7 @@ namespace garlavio.ui
             // The first screen appears without a fade; with duration 0 the switch finishes after
             // one frame.
             ScreenOptions options = ScreenOptions.Build().SetScreenFade(false).SetDuration(0);
-            StartScreen(withFirstShowScreen, options, null);
+            StartScreen(firstScreen, options, null);
         }
 
 		public void StartScreen(int id, object arg = null)

@@ -15,14 +15,14 @@ namespace garlavio.ui
 		{
 			base.OnShow ();
 			#if GARLAVIO_TRACKING_ALL || GARLAVIO_TRACKING_SCREEN			
-			MyGA.ReportScreen(this.GetType().Name);;
+			MyGA.ReportScreen(this.GetType().Name);
 			#endif
 		}
 		protected override void OnHide(bool immediately = false)
 		{
 			base.OnHide (immediately);
 			#if GARLAVIO_TRACKING_ALL || GARLAVIO_TRACKING_SCREEN			
-			MyGA.ReportScreen(this.GetType().Name);;
+			MyGA.ReportScreen(this.GetType().Name);
 			#endif
 		}
 	}

@@ -22,7 +22,7 @@ namespace garlavio.ui
 		{
 			base.OnEnabledScreen ();
 			#if GARLAVIO_TRACKING_ALL || GARLAVIO_TRACKING_SCREEN			
-			MyGA.ReportScreen(this.GetType().Name);;
+			MyGA.ReportScreen(this.GetType().Name);
 			#endif
 		}
 		public override void OnStopScreen()
